@@ -77,7 +77,7 @@ namespace ServiceLibrary
         public bool GetPowerPlan()
         {
             bool result = false;
-            IGFXDEVLib.IgfxDev igfxobj = IGFXDEVLib.IgfxDev.GetDevInstance();
+            IgfxDev igfxobj = IgfxDev.GetDevInstance();
             if (igfxobj != null)
             {
                 Utils.CUI_POWER_CONSERVATION_DATA CUI_Power_Conservation_Data = new Utils.CUI_POWER_CONSERVATION_DATA();
@@ -119,7 +119,7 @@ namespace ServiceLibrary
         public bool SetPowerPlan()
         {
             bool result = false;
-            IGFXDEVLib.IgfxDev igfxobj = IGFXDEVLib.IgfxDev.GetDevInstance();
+            IgfxDev igfxobj = IgfxDev.GetDevInstance();
             if (igfxobj != null)
             {
                 Utils.CUI_POWER_CONSERVATION_DATA CUI_Power_Conservation_Data = new Utils.CUI_POWER_CONSERVATION_DATA();
@@ -158,7 +158,7 @@ namespace ServiceLibrary
         public bool SetPowerFeatures()
         {
             bool result = false;
-            IGFXDEVLib.IgfxDev igfxobj = IGFXDEVLib.IgfxDev.GetDevInstance();
+            IgfxDev igfxobj = IgfxDev.GetDevInstance();
             if (igfxobj != null)
             {
                 Utils.CUI_POWER_CONSERVATION_DATA CUI_Power_Conservation_Data = new Utils.CUI_POWER_CONSERVATION_DATA();
@@ -205,7 +205,7 @@ namespace ServiceLibrary
         public bool GetPowerFeature()
         {
             bool result = false;
-            IGFXDEVLib.IgfxDev igfxobj = IGFXDEVLib.IgfxDev.GetDevInstance();
+            IgfxDev igfxobj = IgfxDev.GetDevInstance();
             if (igfxobj != null)
             {
                 Utils.CUI_POWER_CONSERVATION_DATA CUI_Power_Conservation_Data = new Utils.CUI_POWER_CONSERVATION_DATA();

@@ -429,6 +429,8 @@ namespace ServiceLibrary
         internal static Guid ExtTVControl = new Guid("8ACC53AC-92CB-4315-BAE0-ED0F12AE8AF5");
         internal static Guid VideoParameter = new Guid("A2781BE5-9231-4461-BBEC-097CA0C9E19C");
         internal static Guid AtomicI2C = new Guid("1B9FD916-DA16-4a51-AFBE-8FA712FBB5CE");
+        internal static Guid Audio_Features_GUID = new Guid("E779A72F-5712-41B6-90CB-D0E505AB2BF5");
+        internal static Guid DP1_2GUID = new Guid("CB06F611-D9E4-49D3-8E39-D3E524F911D4");
 
         public static Guid AVIFrameInfo = new Guid(0xe8ae067b, 0xa00f, 0x4e34, 0xbc, 0x18, 0x15, 0x83, 0x64, 0x74, 0x72, 0x2d);     //"e8ae067b-a00f-4e34-bc18-15836474722d"
 
@@ -621,6 +623,16 @@ namespace ServiceLibrary
             {
                 GBDPayLoad = new byte[28];
             }
+        }
+
+        internal enum Constants : uint
+        {
+            CUSTLEN_DESC_STRING = 260,
+            INTEL_CORE_i3 = 1,
+            INTEL_CORE_i5 = 2,
+            INTEL_CORE_i7 = 3,
+            INTEL_PENTIUM = 4,
+            INTEL_CELERON = 5,
         }
 
         internal struct CPU_INFO
@@ -1064,7 +1076,7 @@ namespace ServiceLibrary
             public byte ErrorOccured;
             public uint LastSystemErrorVal;
             public CUIErrorCode ExtendedError;
-            public BStrWrapper ExtendedErrorBstr;
+            public IntPtr ExtendedErrorBstr;
         }
 
         public enum CUIErrorCode
@@ -1207,6 +1219,26 @@ namespace ServiceLibrary
             public CUI_CUSTOM_SCALING customScalingY;
         }
 
+        internal struct CUI_AUDIO_FEATURE_INFO
+        {
+            internal CUIDriver_ERROR ErrorInfo;
+            internal int bOperation;
+            internal uint u32AudioCofigType;
+            internal uint u32NumAudioDisplays;
+            internal uint u32ImpOrdinal;
+            internal bool bAudioWtVideo;
+            internal bool bAudioSupport;
+            internal bool bAudioWOVideoSupport;
+            internal bool bAudioWOVideoDefault;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 3)]
+            internal uint[] u32AudioDisplayinTopology;
+
+            internal void Init()
+            {
+                u32AudioDisplayinTopology = new uint[3];
+            }
+        }
+
         public struct CUI_BASIC_MODE
         {
             public uint dwColor;
@@ -1344,6 +1376,11 @@ namespace ServiceLibrary
             public bool bIsAudioSupportedDevice;
             public bool bIsXVYCCSupportedDevice;
             public CUIVIDEO_MODE NativeMode;
+        }
+
+        internal enum DisplayParametersSupportedFlags : uint
+        {
+            DISPLAY_PARAM_SUPPORTED_HEIGHT_WIDTH = CUI_DEVICE_PARAMETERS_DISPLAY,
         }
 
         public struct CUI_DEVICE_PARAMETERS

@@ -1,6 +1,6 @@
 using System;
 using IGFXDEVLib;
-using Utils;
+using static ServiceLibrary.Utils;
 
 namespace ServiceLibrary
 {
@@ -14,7 +14,7 @@ namespace ServiceLibrary
             IgfxDev GfxDevObj = IgfxDev.GetDevInstance();
             if (null != GfxDevObj) {
                 Object objOrient = pOrient as Object;
-                if (GfxDevObj.GetDeviceData(Utils.CUIID.Orientation, ref objOrient)) {
+                if (GfxDevObj.GetDeviceData(Utils.Orientation, ref objOrient)) {
                     pOrient = (Utils.CUIROTATION)objOrient;
                     //If there is a device that can rotate then it is supported
                     if (pOrient.dwSupportedRotations != 0) {
@@ -30,7 +30,7 @@ namespace ServiceLibrary
         //-----------------------------------------------------------------
         //  Gets the rotation capability
         //-----------------------------------------------------------------
-        public static uint GetRotationCapability(Utils.CDevice DisaplyDev)
+        public static uint GetRotationCapability(CDevice DisaplyDev)
         {
             uint dwRotationCaps = 0;
 
@@ -42,7 +42,7 @@ namespace ServiceLibrary
 
                 pOrient.dwDevice = DisaplyDev.U32DeviceID;
                 Object objOrient = pOrient as Object;
-                if (GfxDevObj.GetDeviceData(Utils.CUIID.Orientation, ref objOrient)) {
+                if (GfxDevObj.GetDeviceData(Utils.Orientation, ref objOrient)) {
                     pOrient = (Utils.CUIROTATION)objOrient;
                     dwRotationCaps = pOrient.dwSupportedRotations;
                 }
@@ -53,7 +53,7 @@ namespace ServiceLibrary
         // Sets the rotation angle
         // Valid inputs:  0; 90; 180; 270
         //-----------------------------------------------------------------
-        public static bool SetRotationAngle(Utils.CDevice DisaplyDev, uint RotAngle)
+        public static bool SetRotationAngle(CDevice DisaplyDev, uint RotAngle)
         {
             bool bStatus = false;
             // Get the Device interface instance
@@ -64,7 +64,7 @@ namespace ServiceLibrary
                 pOrient.dwDevice = DisaplyDev.U32DeviceID;
                 pOrient.dwCurrentRotation = RotAngle;
                 Object objOrient = pOrient as Object;
-                if (GfxDevObj.PutDeviceData(Utils.CUIID.Orientation, ref objOrient)) {
+                if (GfxDevObj.PutDeviceData(Utils.Orientation, ref objOrient)) {
                     bStatus = true;
                 }
             }
@@ -74,7 +74,7 @@ namespace ServiceLibrary
         //  Gets the rotation angle
         // Valid outputs:  0; 90; 180; 270
         //-----------------------------------------------------------------
-        public static uint GetRotationAngle(Utils.CDevice DisaplyDev)
+        public static uint GetRotationAngle(CDevice DisaplyDev)
         {
             uint dwRotAngle = 0;
             IgfxDev GfxDevObj = IgfxDev.GetDevInstance();
@@ -83,7 +83,7 @@ namespace ServiceLibrary
                 pOrient.dwDevice = DisaplyDev.U32DeviceID;
 
                 Object objOrient = pOrient as Object;
-                if (GfxDevObj.GetDeviceData(Utils.CUIID.Orientation, ref objOrient)) {
+                if (GfxDevObj.GetDeviceData(Utils.Orientation, ref objOrient)) {
                     pOrient = (Utils.CUIROTATION)objOrient;
                     dwRotAngle = (uint)pOrient.dwCurrentRotation;
                 }
@@ -93,7 +93,7 @@ namespace ServiceLibrary
         //-----------------------------------------------------------------
         // Gets the ability to apply rotation
         //-----------------------------------------------------------------
-        public static bool GetRotationEnable(Utils.CDevice DisaplyDev)
+        public static bool GetRotationEnable(CDevice DisaplyDev)
         {
             bool bRotationStatus = false;
 
@@ -103,7 +103,7 @@ namespace ServiceLibrary
             if (GfxDevObj != null && DisaplyDev != null) {
                 pOrientEnable.dwDevice = DisaplyDev.U32DeviceID;
                 Object objOrient = pOrientEnable as Object;
-                if (GfxDevObj.GetDeviceData(Utils.CUIID.RotationEnabled, ref objOrient)) {
+                if (GfxDevObj.GetDeviceData(Utils.RotationEnabled, ref objOrient)) {
                     // Retrieve the rotation state information
                     pOrientEnable = (Utils.CUIBOOLEAN)objOrient;
                     bRotationStatus = pOrientEnable.Value != 0 ? true : false;
@@ -115,7 +115,7 @@ namespace ServiceLibrary
         // set the ability to apply rotation based  = true to enable rotation
         // and then after rotation is applied, call with false to disable rotation
         //----------------------------------------------------------------------
-        public static bool SetRotationEnable(Utils.CDevice DisaplyDev, bool bEnableRotation)
+        public static bool SetRotationEnable(CDevice DisaplyDev, bool bEnableRotation)
         {
             bool bRotationStatus = false;
 
@@ -126,7 +126,7 @@ namespace ServiceLibrary
                 pOrientEnable.dwDevice = DisaplyDev.U32DeviceID;
                 pOrientEnable.Value = Convert.ToByte(bEnableRotation);
                 Object objOrient = pOrientEnable as Object;
-                if (GfxDevObj.PutDeviceData(Utils.CUIID.RotationEnabled, ref objOrient)) {
+                if (GfxDevObj.PutDeviceData(Utils.RotationEnabled, ref objOrient)) {
                     // Retrieve the rotationstate information
                     pOrientEnable = (Utils.CUIBOOLEAN)objOrient;
                     bRotationStatus = pOrientEnable.Value != 0 ? true : false;
@@ -150,7 +150,7 @@ namespace ServiceLibrary
                 Options.dwFourthDevice = DDCRotaton.Views.Devices[3].U32DeviceID;
 
                 Object objOrient = Options as Object;
-                if (GfxDevObj.GetDeviceData(Utils.CUIID.DDCIndependentRotation, ref objOrient)) {
+                if (GfxDevObj.GetDeviceData(Utils.DDCIndependentRotation, ref objOrient)) {
                     Options = (CUI_DDCROTATION_OPTIONS)objOrient;
 
                     DDCRotaton.bIsFeatureEnable = (Options.dwIsFeatureEnable != 0);
@@ -189,7 +189,7 @@ namespace ServiceLibrary
                 Options.dwFourthRotationAngle = DDCRotaton.FourthRotationAngle;
 
                 Object objOrient = Options as Object;
-                if (GfxDevObj.PutDeviceData(Utils.CUIID.DDCIndependentRotation, ref objOrient)) {
+                if (GfxDevObj.PutDeviceData(Utils.DDCIndependentRotation, ref objOrient)) {
                     bStatus = true;
                 }
             }

@@ -1,7 +1,7 @@
 using System;
 
 using IGFXDEVLib;
-using Utils;
+using static ServiceLibrary.Utils;
 
 
 namespace ServiceLibrary
@@ -12,7 +12,7 @@ namespace ServiceLibrary
         //---------------------------------------------------------------------------------
         // Retrieves the Gfx Family Name
         //---------------------------------------------------------------------------------
-        public static bool GetDisplayDriverInformation(ref Utils.GRAPHICS_FAMILY_NAME gfxFamilyName)
+        public static bool GetDisplayDriverInformation(ref GRAPHICS_FAMILY_NAME gfxFamilyName)
         {
             bool status = false;
             // Get the Device interface instance
@@ -22,10 +22,10 @@ namespace ServiceLibrary
 
                 Utils.CUI_GRAPHICS_FAMILY_NAME GfxFamilyNameInfoObj = new Utils.CUI_GRAPHICS_FAMILY_NAME();
                 Object objGfxFamilyNameInfoObj = GfxFamilyNameInfoObj as Object;
-                status = GfxDevObj.GetDeviceData(Utils.CUIID.GraphicsFamilyName, ref objGfxFamilyNameInfoObj);
+                status = GfxDevObj.GetDeviceData(Utils.GraphicsFamilyName, ref objGfxFamilyNameInfoObj);
                 GfxFamilyNameInfoObj = (Utils.CUI_GRAPHICS_FAMILY_NAME)objGfxFamilyNameInfoObj;
                 if (GfxFamilyNameInfoObj.ErrorInfo.ErrorOccured == 0) {
-                    gfxFamilyName.eFamilyName = (Utils.GRAPHICS_FAMILY)GfxFamilyNameInfoObj.eFamilyName;
+                    gfxFamilyName.eFamilyName = (GRAPHICS_FAMILY)GfxFamilyNameInfoObj.eFamilyName;
                     gfxFamilyName.wReserved = GfxFamilyNameInfoObj.wReserved;
                     gfxFamilyName.wRevision = GfxFamilyNameInfoObj.wRevision;
                 }
@@ -49,7 +49,7 @@ namespace ServiceLibrary
 
                 Utils.CUIVBIOS GfxVBiosVersion = new Utils.CUIVBIOS();
                 Object objGfxVBiosVersion = GfxVBiosVersion as Object;
-                status = GfxDevObj.GetDeviceData(Utils.CUIID.VBiosVersion, ref objGfxVBiosVersion);
+                status = GfxDevObj.GetDeviceData(Utils.VBiosVersion, ref objGfxVBiosVersion);
                 GfxVBiosVersion = (Utils.CUIVBIOS)objGfxVBiosVersion;
                 if (GfxVBiosVersion.ErrorInfo.ErrorOccured == 0) {
                     status = true;
@@ -75,7 +75,7 @@ namespace ServiceLibrary
 
                 Utils.CUIMEMINFO MemInfo = new Utils.CUIMEMINFO();
                 Object objMemInfo = MemInfo as Object;
-                status = GfxDevObj.GetDeviceData(Utils.CUIID.MemoryInfo, ref objMemInfo);
+                status = GfxDevObj.GetDeviceData(Utils.MemoryInfo, ref objMemInfo);
                 MemInfo = (Utils.CUIMEMINFO)objMemInfo;
                 if (MemInfo.ErrorInfo.ErrorOccured == 0) {
                     u32MinMem = MemInfo.u32PreAllocatedSize;
@@ -91,7 +91,7 @@ namespace ServiceLibrary
         //--------------------------------------------------------------------------------
         //  Gets display size to detect simulated devices
         //--------------------------------------------------------------------------------
-        public static bool GetDisplaySize(Utils.CDevice device, ref uint u32Height, ref uint u32Width)
+        public static bool GetDisplaySize(CDevice device, ref uint u32Height, ref uint u32Width)
         {
             bool status = false;
             IgfxDev GfxDevObj = IgfxDev.GetDevInstance();
@@ -100,7 +100,7 @@ namespace ServiceLibrary
                 Utils.CUI_DEVICE_PARAMETERS DisplaySize = new Utils.CUI_DEVICE_PARAMETERS();
                 DisplaySize.u32Device = device.U32DeviceID;
                 Object objDisplaySize = DisplaySize as Object;
-                status = GfxDevObj.GetDeviceData(Utils.CUIID.DisplayParameters, ref objDisplaySize);
+                status = GfxDevObj.GetDeviceData(Utils.DisplayParameters, ref objDisplaySize);
                 DisplaySize = (Utils.CUI_DEVICE_PARAMETERS)objDisplaySize;
                 if (DisplaySize.ErrorInfo.ErrorOccured == 0) {
                     //DISPLAY_PARAM_SUPPORTED_HEIGHT_WIDTH check if the device supports the public 
@@ -119,7 +119,7 @@ namespace ServiceLibrary
         //--------------------------------------------------------------------------------
         //  Gets the SDVO Information
         //--------------------------------------------------------------------------------
-        public static bool GetSDVOInformation(ref Utils.SDVO_ENCODER_DATA sdvoEncoderData)
+        public static bool GetSDVOInformation(ref SDVO_ENCODER_DATA sdvoEncoderData)
         {
             bool status = false;
             // Get the Device interface instance
@@ -128,7 +128,7 @@ namespace ServiceLibrary
                 // Get SDVO Information.
                 Utils.CUI_SDVO_ENCODER_DATA SDVOEncoderDataInfo = new Utils.CUI_SDVO_ENCODER_DATA();
                 Object objSDVOEncoderDataInfo = SDVOEncoderDataInfo as Object;
-                status = GfxDevObj.GetDeviceData(Utils.CUIID.SDVOEncoder, ref objSDVOEncoderDataInfo);
+                status = GfxDevObj.GetDeviceData(Utils.SDVOEncoder, ref objSDVOEncoderDataInfo);
                 SDVOEncoderDataInfo = (Utils.CUI_SDVO_ENCODER_DATA)objSDVOEncoderDataInfo;
                 if (SDVOEncoderDataInfo.ErrorInfo.ErrorOccured == 0) {
                     // Retrieve the SDVO Encoder data for Primary SDVO device
@@ -168,7 +168,7 @@ namespace ServiceLibrary
 
                 Utils.CUI_FEATURE_SUPPORT_ARGS IgfxFeatureSupport = new Utils.CUI_FEATURE_SUPPORT_ARGS();
                 Object objIgfxFeatureSupport = IgfxFeatureSupport as Object;
-                status = GfxDevObj.GetDeviceData(Utils.CUIID.FeatureSupport, ref objIgfxFeatureSupport);
+                status = GfxDevObj.GetDeviceData(Utils.FeatureSupport, ref objIgfxFeatureSupport);
                 IgfxFeatureSupport = (Utils.CUI_FEATURE_SUPPORT_ARGS)objIgfxFeatureSupport;
                 if (IgfxFeatureSupport.ErrorInfo.ErrorOccured == 0) {
                     u32FeatureSupport = IgfxFeatureSupport.u32FeatureSupport;
@@ -192,7 +192,7 @@ namespace ServiceLibrary
 
                 Object objDisplayDriverVersionInfo = DisplayDriverVersionInfo as Object;
 
-                status = GfxDevObj.GetDeviceData(Utils.CUIID.DriverVersionInfo, ref objDisplayDriverVersionInfo);
+                status = GfxDevObj.GetDeviceData(Utils.DriverVersionInfo, ref objDisplayDriverVersionInfo);
                 DisplayDriverVersionInfo = (Utils.DRIVER_VERSIONINFO_DATA)objDisplayDriverVersionInfo;
                 if (DisplayDriverVersionInfo.ErrorInfo.ErrorOccured == 0) {
                     u32Major = DisplayDriverVersionInfo.u32Major;
@@ -212,7 +212,7 @@ namespace ServiceLibrary
         {
             bool status = false;
             // Get the Device interface instance
-            IGFXDEVLib.IgfxDev GfxDevObj = IGFXDEVLib.IgfxDev.GetDevInstance();
+            IgfxDev GfxDevObj = IgfxDev.GetDevInstance();
             if (null != GfxDevObj) {
 
                 Utils.CUI_DRIVER_REG_DWORD dwValue = new Utils.CUI_DRIVER_REG_DWORD();
@@ -228,7 +228,7 @@ namespace ServiceLibrary
                 Object objdwValueInfo = dwValue as Object;
                 status =
                     GfxDevObj.GetDeviceData
-                                (Utils.CUIID.DriverRegDWORD,
+                                (Utils.DriverRegDWORD,
                                  ref objdwValueInfo);
                 // Is the function called successful?
                 if (((Utils.CUI_DRIVER_REG_DWORD)objdwValueInfo).ErrorInfo.ErrorOccured == 0) {
@@ -248,7 +248,7 @@ namespace ServiceLibrary
         {
             bool status = false;
             // Get the Device interface instance
-            IGFXDEVLib.IgfxDev GfxDevObj = IGFXDEVLib.IgfxDev.GetDevInstance();
+            IgfxDev GfxDevObj = IgfxDev.GetDevInstance();
             if (null != GfxDevObj) {
 
                 Utils.CUI_DRIVER_REG_DWORD dwValue = new Utils.CUI_DRIVER_REG_DWORD();
@@ -265,7 +265,7 @@ namespace ServiceLibrary
                 Object objdwValueInfo = dwValue as Object;
                 status =
                           GfxDevObj.PutDeviceData
-                                        (Utils.CUIID.DriverRegDWORD,
+                                        (Utils.DriverRegDWORD,
                                          ref objdwValueInfo);
             }
             return status;
@@ -277,7 +277,7 @@ namespace ServiceLibrary
         {
             bool status = false;
             // Get the Device interface instance
-            IGFXDEVLib.IgfxDev GfxDevObj = IGFXDEVLib.IgfxDev.GetDevInstance();
+            IgfxDev GfxDevObj = IgfxDev.GetDevInstance();
             if (GfxDevObj != null) {
 
                 Utils.CUI_STATIC_INFO pStaticInfo = new Utils.CUI_STATIC_INFO();
@@ -285,7 +285,7 @@ namespace ServiceLibrary
                 Object objStaticDetection = pStaticInfo as Object;
                 status =
                     GfxDevObj.GetDeviceData
-                                (Utils.CUIID.StaticDetection,
+                                (Utils.StaticDetection,
                                  ref objStaticDetection);
                 // Is the function called successful?
                 if (((Utils.CUI_STATIC_INFO)objStaticDetection).ErrorInfo.ErrorOccured == 0) {
@@ -304,17 +304,17 @@ namespace ServiceLibrary
         //--------------------------------------------------------------------------------
         // Gets the mode colorimetry support and colorimetry preference
         //--------------------------------------------------------------------------------
-        static public bool GetCOLORIMETRYInfo(CDevice curDevice, ref Utils.CheckBoxFeature colorimetry, ref uint colorimetryType)
+        static public bool GetCOLORIMETRYInfo(CDevice curDevice, ref CheckBoxFeature colorimetry, ref uint colorimetryType)
         {
             bool status = false;
             // Get the Device interface instance
-            IGFXDEVLib.IgfxDev GfxDevObj = IGFXDEVLib.IgfxDev.GetDevInstance();
+            IgfxDev GfxDevObj = IgfxDev.GetDevInstance();
             if ((null != curDevice) && (null != GfxDevObj)) {
 
                 Utils.CUI_COLORIMETRY_INFO pcolorInfo = new Utils.CUI_COLORIMETRY_INFO();
                 pcolorInfo.u32DisplayUID = curDevice.U32DeviceID;
                 Object objDeviceInfo = pcolorInfo as Object;
-                status = GfxDevObj.GetDeviceData(Utils.CUIID.COLORIMETRY_INFO_GUI, ref objDeviceInfo);
+                status = GfxDevObj.GetDeviceData(Utils.COLORIMETRY_INFO_GUI, ref objDeviceInfo);
                 pcolorInfo = (Utils.CUI_COLORIMETRY_INFO)objDeviceInfo;
                 if (pcolorInfo.ErrorInfo.ErrorOccured == 0) {
                     // Restore colorimetry default
@@ -340,11 +340,11 @@ namespace ServiceLibrary
         //--------------------------------------------------------------------------------
         //  Sets the colorimetry type and colorimetry preference
         //--------------------------------------------------------------------------------
-        static public bool SetCOLORIMETRYInfo(CDevice curDevice, bool isXvycc, ref Utils.CheckBoxFeature colorimetry)
+        static public bool SetCOLORIMETRYInfo(CDevice curDevice, bool isXvycc, ref CheckBoxFeature colorimetry)
         {
             bool status = false;
             // Get the Device interface instance
-            IGFXDEVLib.IgfxDev GfxDevObj = IGFXDEVLib.IgfxDev.GetDevInstance();
+            IgfxDev GfxDevObj = IgfxDev.GetDevInstance();
             if ((null != GfxDevObj) && (null != curDevice)) {
 
                 Utils.CUI_COLORIMETRY_INFO pAllInfo = new Utils.CUI_COLORIMETRY_INFO();
@@ -360,7 +360,7 @@ namespace ServiceLibrary
                 }
                 pAllInfo.bEnablePreference = (true == colorimetry.bEnabled) ? 1 : 0;
                 Object objDeviceInfo = pAllInfo as Object;
-                status = GfxDevObj.PutDeviceData(Utils.CUIID.COLORIMETRY_INFO_GUI, ref objDeviceInfo);
+                status = GfxDevObj.PutDeviceData(Utils.COLORIMETRY_INFO_GUI, ref objDeviceInfo);
             }
             return status;
         }
@@ -368,17 +368,17 @@ namespace ServiceLibrary
         //----------------------------------------------------------------------
         // Gets the MBM information
         //----------------------------------------------------------------------
-        static public bool GetMBMInfo(Utils.CDevice curDevice, ref Utils.CheckBoxFeature MBM)
+        static public bool GetMBMInfo(CDevice curDevice, ref CheckBoxFeature MBM)
         {
             bool status = false;
             // Get the Device interface instance
-            IGFXDEVLib.IgfxDev GfxDevObj = IGFXDEVLib.IgfxDev.GetDevInstance();
+            IgfxDev GfxDevObj = IgfxDev.GetDevInstance();
             if (GfxDevObj != null && curDevice != null && curDevice.IsLFP()) {
                 Utils.CUI_MBM_INFO pAllInfo = new Utils.CUI_MBM_INFO();
                 pAllInfo.u32DisplayUID = curDevice.U32DeviceID;
 
                 Object objDeviceInfo = pAllInfo as Object;
-                status = GfxDevObj.GetDeviceData(Utils.CUIID.MBMInfo, ref objDeviceInfo);
+                status = GfxDevObj.GetDeviceData(Utils.MBMInfo, ref objDeviceInfo);
 
                 pAllInfo = (Utils.CUI_MBM_INFO)objDeviceInfo;
                 if (status == true && pAllInfo.ErrorInfo.ErrorOccured == 0) {
@@ -396,14 +396,14 @@ namespace ServiceLibrary
         //---------------------------------------------------------------------
         // Enable or Disable the MBM feature
         //---------------------------------------------------------------------
-        static public bool SetMBMInfo(Utils.CDevice curDevice, ref Utils.CheckBoxFeature MBM)
+        static public bool SetMBMInfo(CDevice curDevice, ref CheckBoxFeature MBM)
         {
             bool status = false;
             // Get the Device interface instance
-            IGFXDEVLib.IgfxDev GfxDevObj = IGFXDEVLib.IgfxDev.GetDevInstance();
+            IgfxDev GfxDevObj = IgfxDev.GetDevInstance();
             if (GfxDevObj != null && curDevice != null) {
                 Object objDeviceInfo = new Utils.CUI_MBM_INFO() { u32DisplayUID = curDevice.U32DeviceID, bEnableMBM = (true == MBM.bEnabled) ? (byte)1 : (byte)0 };
-                status = GfxDevObj.PutDeviceData(Utils.CUIID.MBMInfo, ref objDeviceInfo);
+                status = GfxDevObj.PutDeviceData(Utils.MBMInfo, ref objDeviceInfo);
             }
             return status;
         }
@@ -414,7 +414,7 @@ namespace ServiceLibrary
         {
             bool status = false;
             // Get the Device interface instance
-            IGFXDEVLib.IgfxDev GfxDevObj = IGFXDEVLib.IgfxDev.GetDevInstance();
+            IgfxDev GfxDevObj = IgfxDev.GetDevInstance();
             if (null != GfxDevObj) {
 
                 Utils.CPU_INFO cpuInfo = new Utils.CPU_INFO();
@@ -422,7 +422,7 @@ namespace ServiceLibrary
                 Object objcpuInfo = cpuInfo as Object;
                 status =
                     GfxDevObj.GetDeviceData
-                                (Utils.CUIID.CPUNameInfo,
+                                (Utils.CPUNameInfo,
                                  ref objcpuInfo);
                 cpuInfo = (Utils.CPU_INFO)objcpuInfo;
 

@@ -353,6 +353,60 @@ namespace ServiceLibrary
             return status;
         }
 
+        public bool GetDPTopology(Guid FeatureGuid, ref CUI_GET_DP_TOPOLOGY dpTopology)
+        {
+            bool status = false;
+            if (DriverInstance != null)
+            {
+                try
+                {
+                    DriverInstance.GetDPTopology(FeatureGuid, ref dpTopology);
+                    status = true;
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine(e.Message);
+                }
+            }
+            return status;
+        }
+
+        public bool GetLeafDeviceNames(Guid FeatureGuid, ref CUI_GET_DP_LEAF_NAME leafName)
+        {
+            bool status = false;
+            if (DriverInstance != null)
+            {
+                try
+                {
+                    DriverInstance.GetLeafDeviceNames(FeatureGuid, ref leafName);
+                    status = true;
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine(e.Message);
+                }
+            }
+            return status;
+        }
+
+        public bool SetDPTopology(Guid FeatureGuid, ref CUI_SET_DP_TOPOLOGY dpTopology)
+        {
+            bool status = false;
+            if (DriverInstance != null)
+            {
+                try
+                {
+                    DriverInstance.SetDPTopology(FeatureGuid, ref dpTopology);
+                    status = true;
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine(e.Message);
+                }
+            }
+            return status;
+        }
+
         public bool FreeOptimalMode()
         {
             bool status = false;

@@ -53,7 +53,7 @@ namespace ServiceLibrary
 
                     if (!bIsValid)
                     {
-                        InArgs.operation = CUI_VAL_ADV_CFG_MODE_OPERATION.CUI_ADVISE_CONFIG;
+                        InArgs.operation = CUI_VAL_ADV_CFG_MODE_OPERATION.CUI_VAL_ADV_CFG_MODE_ADVISE_SUP_MODES;
                         igfxDev.ValidateOrAdviseCfgModeArgs(Utils.ValidateAdviseArgs, InArgs, ref OutArgs);
 
                         for (int pathIndex = 0; pathIndex < OutArgs.systemTopology.dwNumOfPaths; pathIndex++)
