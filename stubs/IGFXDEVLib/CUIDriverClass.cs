@@ -12,6 +12,12 @@ namespace IGFXDEVLib
         /// <summary>Device data kept per feature GUID, as the bytes of the feature's struct.</summary>
         public static Dictionary<Guid, byte[]> DeviceData = new Dictionary<Guid, byte[]>();
 
+        /// <summary>The adapter's current topology.</summary>
+        public static CUI_TOPOLOGY CurrentTopology = new CUI_TOPOLOGY() { pSafePathInfo = new CUI_PATH_INFO[0] };
+
+        /// <summary>The modes the adapter supports; the first one is its optimal mode.</summary>
+        public static List<CUI_MODE_INFO> SupportedModes = new List<CUI_MODE_INFO>();
+
         public void UIPutDeviceData(Guid FeatureGuid, int size, IntPtr data)
         {
             byte[] bytes = new byte[size];
@@ -36,23 +42,49 @@ namespace IGFXDEVLib
 
         public void GetCurrentSystemConfig(Guid FeatureGuid, ref CUI_GET_CURRCONFIG_ARGS currentConfigArgs)
         {
-            throw new NotImplementedException();
+            currentConfigArgs.systemTopology = CopyOf(CurrentTopology);
         }
 
         public void GetOptimalMode(Guid FeatureGuid, ref CUI_GET_CURRCONFIG_ARGS currentConfigArgs)
         {
-            throw new NotImplementedException();
+            for (int i = 0; i < currentConfigArgs.systemTopology.pSafePathInfo.Length; i++)
+            {
+                if (CUI_MODE_INFO_TYPE.CUI_OPTIMAL_MODE_QUERIED == currentConfigArgs.systemTopology.pSafePathInfo[i].eModeInfoType)
+                {
+                    currentConfigArgs.systemTopology.pSafePathInfo[i].modeInfo = SupportedModes[0];
+                }
+            }
         }
 
         public void GetModeEnumArgs(Guid FeatureGuid, ref CUI_MODE_ENUM_ARGS modeEnumArgs)
         {
-            throw new NotImplementedException();
+            modeEnumArgs.pSafeModeInfo = SupportedModes.ToArray();
+            modeEnumArgs.dwNumOfModes = (uint)SupportedModes.Count;
+            modeEnumArgs.optimalMode = SupportedModes[0];
         }
 
         public void ValidateOrAdviseCfgModeArgs(Guid FeatureGuid, ref CUI_VAL_ADV_CFG_MODE_ARGS validateAdvCfgArgs,
             ref CUI_TOPOLOGY systemTopology, out uint dwError, out uint[] dwValidationError)
         {
-            throw new NotImplementedException();
+            CUI_TOPOLOGY requested = validateAdvCfgArgs.systemTopology;
+            bool bAdvise = CUI_VAL_ADV_CFG_MODE_OPERATION.CUI_VAL_ADV_CFG_MODE_ADVISE_SUP_MODES == validateAdvCfgArgs.operation;
+            dwError = 1;
+            dwValidationError = new uint[requested.dwNumOfPaths];
+            if (bAdvise)
+            {
+                systemTopology = CopyOf(requested);
+            }
+            for (int i = 0; i < requested.dwNumOfPaths; i++)
+            {
+                CUI_MODE_INFO mode = requested.pSafePathInfo[i].modeInfo;
+                bool bSupported = SupportedModes.Exists(m => m.wSourceX == mode.wSourceX && m.wSourceY == mode.wSourceY
+                    && m.wRefreshRate == mode.wRefreshRate);
+                dwValidationError[i] = bSupported ? 1u : 2u;
+                if (!bSupported && bAdvise)
+                {
+                    systemTopology.pSafePathInfo[i].modeInfo = SupportedModes[0];
+                }
+            }
         }
 
         public void FreeModeEnumArgs()
@@ -65,6 +97,13 @@ namespace IGFXDEVLib
 
         public void FreeOptimalMode()
         {
+        }
+
+        private static CUI_TOPOLOGY CopyOf(CUI_TOPOLOGY topology)
+        {
+            CUI_TOPOLOGY copy = topology;
+            copy.pSafePathInfo = (CUI_PATH_INFO[])topology.pSafePathInfo.Clone();
+            return copy;
         }
 
         public void GetDPTopology(Guid FeatureGuid, ref CUI_GET_DP_TOPOLOGY dpTopology)

@@ -274,9 +274,9 @@ namespace ServiceLibrary
                     {
                         for (int ii = 0; ii < dwValidationError.Length; ++ii)
                         {
+                            validatedAdvCfgArgs.dwValidateError[ii] = dwValidationError[ii];
                             if (1u != dwValidationError[ii])
                             {
-                                validatedAdvCfgArgs.dwValidateError[ii] = dwValidationError[ii];
                                 status = false;
                             }
                         }
@@ -286,8 +286,10 @@ namespace ServiceLibrary
                         status = false;
                     }
                     
-                    if(CUI_VAL_ADV_CFG_MODE_OPERATION.CUI_VAL_ADV_CFG_MODE_ADVISE_SUP_MODES == validatedAdvCfgArgs.operation)
+                    if(CUI_VAL_ADV_CFG_MODE_OPERATION.CUI_VAL_ADV_CFG_MODE_ADVISE_SUP_MODES == validateAdvCfgArgs.operation)
                     {
+                        validatedAdvCfgArgs.systemTopology.dwNumOfPaths = systemTopology.dwNumOfPaths;
+                        validatedAdvCfgArgs.systemTopology.pSafePathInfo = new CUI_PATH_INFO[systemTopology.dwNumOfPaths];
                         for (int ii = 0; ii < ((CUI_TOPOLOGY)systemTopology).dwNumOfPaths; ++ii)
                         {
                             
