@@ -475,6 +475,9 @@ namespace ServiceLibrary
                             break;
                     }
                 }
+                else {
+                    status = false;
+                }
             }
             return status;
         }

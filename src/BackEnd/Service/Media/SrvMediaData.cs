@@ -633,9 +633,9 @@ namespace ServiceLibrary
 				Utils.CUI_MEDIA_INFO tCMediaInfo = new Utils.CUI_MEDIA_INFO();
 				//Update Scaling Data .
 				tCMediaInfo.Scaling.bEnableNLAS = (cScaling.cbNLAS.bEnabled)?1:0;
-				tCMediaInfo.Scaling.VerticalCrop.fValue = (float)cScaling.sdVerticalCrop.fValue;
-				tCMediaInfo.Scaling.HLinearRegion.fValue = (float)cScaling.sdHLinearRegion.fValue;
-				tCMediaInfo.Scaling.NonLinearCrop.fValue = (float)cScaling.sdNonLinearCrop.fValue;
+				tCMediaInfo.Scaling.VerticalCrop.fValue = (float)cScaling.sdVerticalCrop.fValue / 100.0f;
+				tCMediaInfo.Scaling.HLinearRegion.fValue = (float)cScaling.sdHLinearRegion.fValue / 100.0f;
+				tCMediaInfo.Scaling.NonLinearCrop.fValue = (float)cScaling.sdNonLinearCrop.fValue / 100.0f;
 				tCMediaInfo.Scaling.bProcess = 1;
 				object setObj = (object)tCMediaInfo;
 				bRet = ig.PutDeviceData(Utils.MediaInfo, ref setObj);

@@ -64,7 +64,7 @@ namespace ServiceLibrary
                         VideoParam.u32TVStandard = pTvData.u32TVStandard;
                         VideoParam.u32AvailableTVStandard = pTvData.u32AvailableTVStandard;
 
-                        if (0 != pTvData.structCopyProtect.bOEMCopyProtection[1])
+                        if (0 != pTvData.structCopyProtect.bOEMCopyProtection[0])
                             VideoParam.bIsHDTV = true;
                         if (pTvData.u32OverScanX == 1000 && pTvData.u32OverScanY == 1000)
                             VideoParam.bIsTVFullScreenEnabled = true;
