@@ -12,14 +12,47 @@ namespace IGFXDEVLib
         /// <summary>Device data kept per feature GUID, as the bytes of the feature's struct.</summary>
         public static Dictionary<Guid, byte[]> DeviceData = new Dictionary<Guid, byte[]>();
 
+        /// <summary>The capability string of the monitor on the DDC bus.</summary>
+        public static string MonitorCapabilities = "";
+
+        /// <summary>The monitor's VCP table: current and maximum value per VCP code.</summary>
+        public static Dictionary<byte, (uint Current, uint Maximum)> MonitorVcp = new Dictionary<byte, (uint Current, uint Maximum)>();
+
         /// <summary>The adapter's current topology.</summary>
         public static CUI_TOPOLOGY CurrentTopology = new CUI_TOPOLOGY() { pSafePathInfo = new CUI_PATH_INFO[0] };
 
         /// <summary>The modes the adapter supports; the first one is its optimal mode.</summary>
         public static List<CUI_MODE_INFO> SupportedModes = new List<CUI_MODE_INFO>();
 
+        private static readonly Guid AtomicI2C = new Guid("1B9FD916-DA16-4a51-AFBE-8FA712FBB5CE");
+
+        // The driver's layout of an I2C transfer on a display's bus.
+        private struct CUII2C
+        {
+            public int bus;
+            public uint u32Dev;
+            public uint u32SubAddr;
+            public uint u32Flags;
+            public uint u32WriteBytes;
+            public uint u32ReadBytes;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 130)]
+            public byte[] bData;
+        }
+
+        private struct CUII2C_WERROR
+        {
+            public CUIDriver_ERROR ErrorInfo;
+            public uint u32Device;
+            public CUII2C Value;
+        }
+
         public void UIPutDeviceData(Guid FeatureGuid, int size, IntPtr data)
         {
+            if (AtomicI2C == FeatureGuid)
+            {
+                AnswerDdcCi(data);
+                return;
+            }
             byte[] bytes = new byte[size];
             Marshal.Copy(data, bytes, 0, size);
             DeviceData[FeatureGuid] = bytes;
@@ -27,11 +60,73 @@ namespace IGFXDEVLib
 
         public void UIGetDeviceData(Guid FeatureGuid, int size, IntPtr data)
         {
+            if (AtomicI2C == FeatureGuid)
+            {
+                AnswerDdcCi(data);
+                return;
+            }
             byte[] bytes;
             if (DeviceData.TryGetValue(FeatureGuid, out bytes))
             {
                 Marshal.Copy(bytes, 0, data, Math.Min(size, bytes.Length));
             }
+        }
+
+        // Answers a DDC/CI request (length byte, opcode, arguments) as the monitor would: the reply frame
+        // starts with the monitor's source address and a length byte, then the reply opcode.
+        private static void AnswerDdcCi(IntPtr data)
+        {
+            CUII2C_WERROR transfer = (CUII2C_WERROR)Marshal.PtrToStructure(data, typeof(CUII2C_WERROR));
+            byte[] request = transfer.Value.bData;
+            byte[] reply = new byte[request.Length];
+            int replyLength = 0;
+            switch (request[1])
+            {
+                case 0xF3: // Capabilities Request: the fragment at the offset, empty past the end
+                    int offset = (request[2] << 8) | request[3];
+                    int fragment = Math.Max(0, Math.Min((int)transfer.Value.u32ReadBytes - 6, MonitorCapabilities.Length - offset));
+                    reply[2] = 0xE3;
+                    reply[3] = request[2];
+                    reply[4] = request[3];
+                    for (int i = 0; i < fragment; i++)
+                    {
+                        reply[5 + i] = (byte)MonitorCapabilities[offset + i];
+                    }
+                    replyLength = 3 + fragment;
+                    break;
+                case 0x01: // Get VCP Feature: result code, VCP code, type, maximum and current value
+                    int width = ((int)transfer.Value.u32ReadBytes - 7) / 2;
+                    (uint Current, uint Maximum) vcp;
+                    bool bKnown = MonitorVcp.TryGetValue(request[2], out vcp);
+                    reply[2] = 0x02;
+                    reply[3] = (byte)(bKnown ? 0 : 1);
+                    reply[4] = request[2];
+                    for (int i = 0; i < width; i++)
+                    {
+                        reply[6 + i] = (byte)(vcp.Maximum >> (8 * (width - 1 - i)));
+                        reply[6 + width + i] = (byte)(vcp.Current >> (8 * (width - 1 - i)));
+                    }
+                    replyLength = 4 + 2 * width;
+                    break;
+                case 0x03: // Set VCP Feature: the new value follows the VCP code
+                    uint value = 0;
+                    for (int i = 3; i < transfer.Value.u32WriteBytes; i++)
+                    {
+                        value = (value << 8) | request[i];
+                    }
+                    (uint Current, uint Maximum) current;
+                    if (MonitorVcp.TryGetValue(request[2], out current))
+                    {
+                        MonitorVcp[request[2]] = (value, current.Maximum);
+                    }
+                    return;
+                default:
+                    return;
+            }
+            reply[0] = 0x6E;
+            reply[1] = (byte)(0x80 | replyLength);
+            transfer.Value.bData = reply;
+            Marshal.StructureToPtr(transfer, data, false);
         }
 
         public void GetProfileList(Guid FeatureGuid, int size, IntPtr data, out string[] UserProfiles, out string[] SystemProfiles)

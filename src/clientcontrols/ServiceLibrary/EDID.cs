@@ -2,6 +2,7 @@ using System;
 
 namespace ServiceLibrary
 {
+    using System.Linq;
     using Microsoft.Win32;
     using IGFXDEVLib;
 
@@ -792,8 +793,10 @@ namespace ServiceLibrary
 			/// <returns>REturns the Raw EDID Block as an array of Bytes </returns>
 			public byte[] GetRawEDID()
 			{
-                object objEdidBlock = this.EdidBlock;
-                byte[] arbytes = Utils.StructToByteArray(objEdidBlock);
+                byte[][] arEdidParts = { EdidBlock.byEDID_Header, EdidBlock.byEDID_ProductInfo, EdidBlock.byEDID_EDIDVersion,
+                    EdidBlock.byEDID_BasicParams, EdidBlock.byEDID_ColorChars, EdidBlock.byEDID_EstablishedRates, EdidBlock.byEDID_StandardRates,
+                    EdidBlock.byEDID_DetailedRates, new byte[] { EdidBlock.byEDID_ExtensionFlag, EdidBlock.byEDID_Checksum } };
+                byte[] arbytes = arEdidParts.SelectMany(part => part).ToArray();
                 return arbytes; 
 			}
 

@@ -123,8 +123,8 @@ namespace ServiceLibrary
                             }
                         }
 
-                        // Chop off the character after ')'
-                        vcpENUM.MoveNext();
+                        // Done with the value list: go on after its ')'
+                        continue;
                     }
                     // Probably it's a space so skip it
                     else if (vcpENUM.Current == ' ')
