@@ -2,6 +2,7 @@
 // Its state is the public static fields below, set by a test or the example the way hardware would be.
 // It answers only from that state and from what was written to it; it is not the driver.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
@@ -17,6 +18,9 @@ namespace IGFXDEVLib
 
         /// <summary>The monitor's VCP table: current and maximum value per VCP code.</summary>
         public static Dictionary<byte, (uint Current, uint Maximum)> MonitorVcp = new Dictionary<byte, (uint Current, uint Maximum)>();
+
+        /// <summary>The DisplayPort 1.2 topology of each port: its type, branch devices and leaves with their monitor names.</summary>
+        public static List<CUI_DP_TOPOLOGY> DPTopologies = new List<CUI_DP_TOPOLOGY>();
 
         /// <summary>The adapter's current topology.</summary>
         public static CUI_TOPOLOGY CurrentTopology = new CUI_TOPOLOGY() { pSafePathInfo = new CUI_PATH_INFO[0] };
@@ -201,19 +205,51 @@ namespace IGFXDEVLib
             return copy;
         }
 
+        private static CUI_DP_TOPOLOGY CopyOf(CUI_DP_TOPOLOGY topology)
+        {
+            CUI_DP_TOPOLOGY copy = topology;
+            copy.Branches = (CUI_DP_TOPOLOGY_BRANCH[])topology.Branches.Clone();
+            copy.Leaves = (CUI_DP_TOPOLOGY_LEAF[])topology.Leaves.Clone();
+            return copy;
+        }
+
+        // The port's leaf at the relative address; an empty leaf where there is none.
+        private static CUI_DP_TOPOLOGY_LEAF FindLeaf(CUI_DP_TOPOLOGY topology, DP_RELATIVEADDRESS address)
+        {
+            return Array.Find(topology.Leaves ?? new CUI_DP_TOPOLOGY_LEAF[0], leaf => leaf.RelativeAddress.ucTotalLinkCount == address.ucTotalLinkCount
+                && ((IStructuralEquatable)leaf.RelativeAddress.ucAddress).Equals(address.ucAddress, StructuralComparisons.StructuralEqualityComparer));
+        }
+
         public void GetDPTopology(Guid FeatureGuid, ref CUI_GET_DP_TOPOLOGY dpTopology)
         {
-            throw new NotImplementedException();
+            dpTopology.topologyList = DPTopologies.ConvertAll(port => CopyOf(port)).ToArray();
+            dpTopology.ulNumValidPorts = (uint)DPTopologies.Count;
         }
 
         public void SetDPTopology(Guid FeatureGuid, ref CUI_SET_DP_TOPOLOGY dpTopology)
         {
-            throw new NotImplementedException();
+            CUI_PORT_TYPES portType = dpTopology.ePortType;
+            int portIndex = DPTopologies.FindIndex(port => port.ePortType == portType);
+            CUI_DP_TOPOLOGY topology = CopyOf(DPTopologies[portIndex]);
+            topology.Leaves = new CUI_DP_TOPOLOGY_LEAF[dpTopology.ulNumLeaves];
+            for (int i = 0; i < dpTopology.ulNumLeaves; i++)
+            {
+                topology.Leaves[i] = dpTopology.Leaves[i];
+                topology.Leaves[i].ucMonitorName = FindLeaf(DPTopologies[portIndex], dpTopology.Leaves[i].RelativeAddress).ucMonitorName;
+            }
+            DPTopologies[portIndex] = topology;
         }
 
         public void GetLeafDeviceNames(Guid FeatureGuid, ref CUI_GET_DP_LEAF_NAME leafName)
         {
-            throw new NotImplementedException();
+            CUI_PORT_TYPES portType = leafName.ePortType;
+            CUI_DP_TOPOLOGY_LEAF leaf = FindLeaf(DPTopologies.Find(port => port.ePortType == portType), leafName.leaf.RelativeAddress);
+            if (leaf.ucMonitorName == null)
+            {
+                leafName.ErrorInfo.ErrorOccured = 1;
+                return;
+            }
+            leafName.leaf.ucMonitorName = (byte[])leaf.ucMonitorName.Clone();
         }
     }
 }

@@ -162,6 +162,7 @@ namespace ServiceLibrary
                     obj.Leaves[i].bActiveDisplay = Convert.ToInt32(DisplayList[i].bActiveDisplay);
                     obj.Leaves[i].bOSAwareDisplay = Convert.ToInt32(DisplayList[i].bOSAwareDisplay);
                     obj.Leaves[i].eLeafType = (CUI_DP_DISPLAY_TYPE)DisplayList[i].displayType;
+                    obj.Leaves[i].bHasInBuiltBranch = Convert.ToInt32(DisplayList[i].bHasInternalBridge);
                     obj.Leaves[i].RelativeAddress.ucTotalLinkCount = DisplayList[i].rad.ucTotalLinkCount;
                     obj.Leaves[i].RelativeAddress.ucAddress = new byte[DisplayList[i].rad.ucAddress.Length];
 
