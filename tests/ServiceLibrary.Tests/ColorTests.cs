@@ -66,15 +66,17 @@ namespace ServiceLibrary.Tests
             colorInfo.Contrast.I32CurrentValues = new[] { 50, 60, 70 };
 
             colorInfo.SetColor();
-            ColorInfo read = new ColorInfo() { device = colorInfo.device };
-            read.FillColorInfo();
+            colorInfo.Gamma.I32CurrentValues = new int[3];
+            colorInfo.Brightness.I32CurrentValues = new int[3];
+            colorInfo.Contrast.I32CurrentValues = new int[3];
+            colorInfo.GetColor();
 
-            Assert.Equal(new[] { 200, 220, 400 }, read.Gamma.I32CurrentValues);
-            Assert.Equal(new[] { 10, -20, 0 }, read.Brightness.I32CurrentValues);
-            Assert.Equal(new[] { 50, 60, 70 }, read.Contrast.I32CurrentValues);
+            Assert.Equal(new[] { 200, 220, 400 }, colorInfo.Gamma.I32CurrentValues);
+            Assert.Equal(new[] { 10, -20, 0 }, colorInfo.Brightness.I32CurrentValues);
+            Assert.Equal(new[] { 50, 60, 70 }, colorInfo.Contrast.I32CurrentValues);
             Utils.GAMMA_BUFFER_WERRROR applied = Adapter.Get(Utils.Gamma, new Utils.GAMMA_BUFFER_WERRROR());
             Assert.Equal(Utils.CUIDEVICE_LFP1, applied.dwDevice);
-            Assert.Equal(read.gammaRamp.u16Green, applied.Gamma.Green);
+            Assert.Equal(colorInfo.gammaRamp.u16Green, applied.Gamma.Green);
             // red: gamma 2.00 and brightness +10 map input 64 to 255 * ((64 + 10) / 255) ^ (1 / 2.00) = 137
             Assert.Equal(137 << 8, applied.Gamma.Red[64]);
         }
