@@ -230,7 +230,7 @@ namespace IGFXDEVLib
         {
             CUI_PORT_TYPES portType = dpTopology.ePortType;
             int portIndex = DPTopologies.FindIndex(port => port.ePortType == portType);
-            CUI_DP_TOPOLOGY topology = CopyOf(DPTopologies[portIndex]);
+            CUI_DP_TOPOLOGY topology = DPTopologies[portIndex];
             topology.Leaves = new CUI_DP_TOPOLOGY_LEAF[dpTopology.ulNumLeaves];
             for (int i = 0; i < dpTopology.ulNumLeaves; i++)
             {
