@@ -26,6 +26,7 @@ namespace ServiceLibrary
         {
             if (null != str)
             {
+                Clear();
                 m_strCapability = str;
             }
             return;
