@@ -15,8 +15,8 @@ namespace IGFXDEVLib
     public enum _CUI_SCAN_LINE_ORDER
     {
         CUI_BEG_ENUM_SCAN_LINE_ORDER = 0,
-        CUI_PROGRESSIVE = 1,
-        CUI_INTERLACED = 2,
+        CUI_PROGRESSIVE = 0,
+        CUI_INTERLACED = 1,
     }
 
     public enum CUI_IMP_ORDINAL

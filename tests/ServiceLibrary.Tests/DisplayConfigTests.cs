@@ -109,6 +109,17 @@ namespace ServiceLibrary.Tests
         }
 
         [Fact]
+        public void TVConfigurationsThatDifferOnlyInStandardCompareUnequal()
+        {
+            CSystemConfig config = Config(eViewType.SINGLE_DISPLAY, Utils.CUIDEVICE_TV1);
+            CSystemConfig otherStandard = Config(eViewType.SINGLE_DISPLAY, Utils.CUIDEVICE_TV1);
+            otherStandard.DispCfg[0].TVParam.u32TvStandard = 2;
+
+            Assert.True(config.CompareSysConfig(Config(eViewType.SINGLE_DISPLAY, Utils.CUIDEVICE_TV1)));
+            Assert.False(config.CompareSysConfig(otherStandard));
+        }
+
+        [Fact]
         public void GetTotalConfigGroupsTheConfigurationsByViewTypeAndDeviceCount()
         {
             Utils.CUI_TEST_CONFIG testConfig = new Utils.CUI_TEST_CONFIG();
@@ -147,6 +158,18 @@ namespace ServiceLibrary.Tests
             Assert.True(configs.MakeConfigValid(ref other, 1));
             Assert.True(configs.IsValidConfig(other));
             Assert.Equal(Utils.CUIDEVICE_DFP1, other.ConfigElements.Devices[1].U32DeviceID);
+        }
+
+        [Fact]
+        public void NullArgumentsGiveNoConfigurationsOrModes()
+        {
+            CAvailableConfigs configs = null;
+            CDeviceModes devModes = null;
+            CSortedModeList sortedModes = null;
+
+            Assert.Equal(0u, displayConfig.GetTotalConfig(ref configs));
+            Assert.Equal(0u, displayConfig.GetLegacyGraphicsModes(ref devModes));
+            Assert.Equal(0u, displayConfig.GetLegacyGraphicsModes(ref sortedModes));
         }
 
         [Fact]
@@ -320,12 +343,14 @@ namespace ServiceLibrary.Tests
         [Fact]
         public void GetS3DCapsGivesThePerModeCapsAndWhetherTheDeviceSupportsS3D()
         {
-            Utils.CUI_S3D_CAPS caps = new Utils.CUI_S3D_CAPS() { bSupportsS3DLRFrames = true, ulNumEntries = 1, S3DCapsPerMode = new Utils.CUI_S3D_MODE_CAPS[20] };
+            Utils.CUI_S3D_CAPS caps = new Utils.CUI_S3D_CAPS() { bSupportsS3DLRFrames = true, eCurrentS3DFormat = Utils.CUI_S3D_FORMAT.CUI_eS3DTopBottom, ulNumEntries = 1,
+                S3DCapsPerMode = new Utils.CUI_S3D_MODE_CAPS[20] };
             caps.S3DCapsPerMode[0] = new Utils.CUI_S3D_MODE_CAPS() { ulResWidth = 1920, ulResHeight = 1080, ulRefreshRate = 24, dwMonitorS3DFormats = 1 };
             Adapter.Put(Utils.S3DGetCaps, caps);
             CS3DCaps s3dCaps = new CS3DCaps();
 
             Assert.True(displayConfig.GetS3DCaps(ref s3dCaps));
+            Assert.Equal(eCUIS3DFormat.CUI_eS3DTopBottom, s3dCaps.eCurrentS3DFormat);
             Assert.Equal("1920x1080@24:1", string.Join(" ", s3dCaps.S3DModelist.Select(m => m.U32ResWidth + "x" + m.U32ResHeight + "@" + m.U32RefreshRate + ":" + m.U32MonitorS3DFormats)));
 
             caps.bSupportsS3DLRFrames = false;

@@ -84,6 +84,8 @@ namespace ServiceLibrary.Tests
         [Fact]
         public void GetGraphicsModesGroupsTheProgressiveModesByResolution()
         {
+            // A TV's list starts with an interlaced mode: it is not listed and opens no group
+            CUIDriverClass.SupportedModes.Insert(0, Mode(1920, 1080, 30, _CUI_SCAN_LINE_ORDER.CUI_INTERLACED));
             CTopology topology = Requested(eViewType.SINGLE_DISPLAY, PathMode(1920, 1080, 60));
             CThreePipe_CSortedModeList modeList = new CThreePipe_CSortedModeList();
 
@@ -93,7 +95,19 @@ namespace ServiceLibrary.Tests
                 m.U16HzRes + "x" + m.U16VtRes + ":" + string.Join(",", m.ModeInfo.Select(d => d.SupportedRefreshRate.u16RefreshRate))));
             Assert.Equal(1920, modeList.optimalMode.U16OptimalHzRes);
             Assert.Equal(1080, modeList.optimalMode.U16OptimalVtRes);
-            Assert.Equal(60, modeList.optimalMode.U16OptimalRefreshRate);
+            Assert.Equal(30, modeList.optimalMode.U16OptimalRefreshRate);
+        }
+
+        [Fact]
+        public void ModesConvertTheScanLineOrderBothWays()
+        {
+            CMode progressive = new CMode();
+            progressive.AssignFromCOMMode(Mode(1920, 1080, 60));
+            CUI_MODE_INFO interlaced = new CUI_MODE_INFO();
+            new CThreePipe_CMode() { BInterlaceFlag = true }.AssignToCOMMode(ref interlaced);
+
+            Assert.False(progressive.BInterlaceFlag);
+            Assert.Equal(_CUI_SCAN_LINE_ORDER.CUI_INTERLACED, interlaced.bIsProgressive);
         }
 
         [Fact]

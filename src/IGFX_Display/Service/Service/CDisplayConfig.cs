@@ -425,13 +425,13 @@ namespace ServiceLibrary
             Utils.CUI_TEST_CONFIG TestConfigData = new Utils.CUI_TEST_CONFIG();
             TestConfigData.Init();
 
-            configs.u32AvailableDevs = 0;
-            configs.AvailableViewTypesList.Clear();
-
             IgfxDev igfxDev = IgfxDev.GetDevInstance();
 
             if ((igfxDev != null) && (configs != null))
             {
+                configs.u32AvailableDevs = 0;
+                configs.AvailableViewTypesList.Clear();
+
                 try
                 {
                     object Data = TestConfigData;
@@ -575,20 +575,20 @@ namespace ServiceLibrary
             uint index = 0;
             Utils.CUIDEVICEMODE_WERROR DeviceMode = new Utils.CUIDEVICEMODE_WERROR();
 
-            TranslateViewOpModetoCOMOpMode(devModes.OpMode, ref DeviceMode.dwOperatingMode);
-            DeviceMode.dwPrimaryDevice = devModes.Views.Devices[0].U32DeviceID;
-            DeviceMode.dwSecondaryDevice = devModes.Views.Devices[1].U32DeviceID;
-            DeviceMode.dwThirDevice = devModes.Views.Devices[2].U32DeviceID;
-            DeviceMode.dwFourthDevice = devModes.Views.Devices[3].U32DeviceID;
-            DeviceMode.dwFlags = devModes.u32Flags;
-            devModes.VidModeList.Modes.Clear();
-
             IgfxDev igfxDev = IgfxDev.GetDevInstance();
 
             if ((igfxDev != null) && (devModes != null))
             {
                 try
                 {
+                    TranslateViewOpModetoCOMOpMode(devModes.OpMode, ref DeviceMode.dwOperatingMode);
+                    DeviceMode.dwPrimaryDevice = devModes.Views.Devices[0].U32DeviceID;
+                    DeviceMode.dwSecondaryDevice = devModes.Views.Devices[1].U32DeviceID;
+                    DeviceMode.dwThirDevice = devModes.Views.Devices[2].U32DeviceID;
+                    DeviceMode.dwFourthDevice = devModes.Views.Devices[3].U32DeviceID;
+                    DeviceMode.dwFlags = devModes.u32Flags;
+                    devModes.VidModeList.Modes.Clear();
+
                     object Data = DeviceMode;
 
                     if (igfxDev.GetDeviceData(Utils.QuadViewMode, ref Data))
@@ -614,16 +614,15 @@ namespace ServiceLibrary
             uint index = 0;
             Utils.CUIDEVICEMODE_WERROR DeviceMode = new Utils.CUIDEVICEMODE_WERROR();
 
-            devModes.SortedModeList.Clear();
-            devModes.u32SupportedBPPs = 0;
-            devModes.SupportedRRList.Clear();
-
             IgfxDev igfxDev = IgfxDev.GetDevInstance();
 
             if ((igfxDev != null) && (devModes != null))
             {
                 try
                 {
+                    devModes.SortedModeList.Clear();
+                    devModes.u32SupportedBPPs = 0;
+                    devModes.SupportedRRList.Clear();
                     TranslateViewOpModetoCOMOpMode(devModes.OpMode, ref DeviceMode.dwOperatingMode);
                     DeviceMode.dwPrimaryDevice = devModes.Views.Devices[0].U32DeviceID;
                     DeviceMode.dwSecondaryDevice = devModes.Views.Devices[1].U32DeviceID;
@@ -1225,7 +1224,7 @@ namespace ServiceLibrary
                         //Only progressive modes are listed.
                         if (_CUI_SCAN_LINE_ORDER.CUI_INTERLACED != ModeEnumArgs.pSafeModeInfo[modeIndex].bIsProgressive)
                         {
-                            if (0 != modeIndex)
+                            if (0 != SortedMode.ModeInfo.Count)
                             {
                                 if ((SortedMode.U16HzRes != ModeEnumArgs.pSafeModeInfo[modeIndex].wSourceX)
                                     || (SortedMode.U16VtRes != ModeEnumArgs.pSafeModeInfo[modeIndex].wSourceY))
@@ -1687,6 +1686,7 @@ namespace ServiceLibrary
                     {
                         COMS3DCaps = (Utils.CUI_S3D_CAPS)Data;
                         S3DCaps.BSupportsS3DLRFrames = COMS3DCaps.bSupportsS3DLRFrames;
+                        S3DCaps.eCurrentS3DFormat = (eCUIS3DFormat)COMS3DCaps.eCurrentS3DFormat;
 
                         for (int modeIndex = 0; (modeIndex < MaxS3DModes) && (modeIndex < COMS3DCaps.ulNumEntries); modeIndex++)
                         {
@@ -2510,8 +2510,8 @@ namespace ServiceLibrary
                 bool retVal = true;
 
                 if ((ComparisonData.u32TvStandard != this.u32TvStandard)
-                    && (ComparisonData.u32OverScanX != this.u32OverScanX)
-                    && (ComparisonData.u32OverScanY != this.u32OverScanY))
+                    || (ComparisonData.u32OverScanX != this.u32OverScanX)
+                    || (ComparisonData.u32OverScanY != this.u32OverScanY))
                 {
                     retVal = false;
                 }
@@ -4847,7 +4847,7 @@ namespace ServiceLibrary
                 COMMode.wSourceY = U16VtRes;
                 COMMode.wRefreshRate = u16RefreshRate;
                 COMMode.wColorBPP = U16PixelDepth;
-                COMMode.bIsProgressive = BInterlaceFlag ? _CUI_SCAN_LINE_ORDER.CUI_BEG_ENUM_SCAN_LINE_ORDER : _CUI_SCAN_LINE_ORDER.CUI_PROGRESSIVE;
+                COMMode.bIsProgressive = BInterlaceFlag ? _CUI_SCAN_LINE_ORDER.CUI_INTERLACED : _CUI_SCAN_LINE_ORDER.CUI_PROGRESSIVE;
                 COMMode.wRotation = u16Rotation;
             }
         }
